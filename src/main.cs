@@ -595,6 +595,7 @@ public class main : MonoBehaviour
         createjuben();
         updatemainbtn();
         updatemyproshow();
+        savedata();
     }
     /// <summary>
     /// Sums equipment bonuses. Every owned entry with lv ≥ 1 adds lv × proadd for each stat named
@@ -1537,6 +1538,7 @@ public class main : MonoBehaviour
     {
         foreach (var item in soulm)
         {
+            UIEventListener.Get(item).onClick = chosesoul;
             foreach (var item2 in soulolist)
             {
                 string nick = item2["nick"].ToString();
@@ -3150,10 +3152,55 @@ public class main : MonoBehaviour
         }
         choseskillgrp.SetActive(true);
         NGUITools.DestroyChildren(choseskillroot.transform);
+        foreach (var item in skilllist)
+        {
+            foreach (var item2 in skillolist)
+            {
+                if (item["id"].ToString() == item2["id"].ToString())
+                {
+                    GameObject go = Instantiate(choseskillm, choseskillroot.transform);
+                    go.GetComponent<UILabel>().text = item2["nick"].ToString() + "lv" + item["lv"].ToString();
+                    go.transform.GetChild(0).name = item["id"].ToString();
+                    UIEventListener.Get(go.transform.GetChild(0).gameObject).onClick = surechoseskill;
+                }
+            }
+        }
         choseskillroot.Reposition();
     }
     void surechoseskill(GameObject go)//选择道具
     {
+        choseskillgrp.SetActive(false);
+        cantouch = false;
+        foreach (var item in skillolist)
+        {
+            if (item["id"].ToString() == go.name)
+            {
+                int lv = 0;
+                foreach (var item2 in skilllist)
+                {
+                    if (item2["id"].ToString() == go.name)
+                    {
+                        lv = int.Parse(item2["lv"].ToString());
+                    }
+                }
+                // The figure the skill page shows, atk + atkadd × lv, less the enemy's defence.
+                int shanghai = int.Parse(item["atk"].ToString()) + int.Parse(item["atkadd"].ToString()) * lv - enemypro.bdef - enemypro.sdef;
+                if (shanghai < 0)
+                {
+                    shanghai = 0;
+                }
+                enemypro.hp -= shanghai;
+                GameObject go2 = Instantiate(enemymsgm, enemymsgroot.transform);
+                go2.GetComponent<UILabel>().text = item["nick"].ToString() + ":" + enemypro.nick + "受到" + shanghai + "点伤害";
+                updatebattlemsg();
+                if (enemypro.hp <= 0)
+                {
+                    Invoke("battlefactory", 1f);
+                    enemymsgroot.Reposition();
+                    return;
+                }
+            }
+        }
         if (mypro.hp <= 0)
         {
             GameObject go3 = Instantiate(enemymsgm, enemymsgroot.transform);
@@ -3178,6 +3225,7 @@ public class main : MonoBehaviour
         GameObject go = Instantiate(enemymsgm, enemymsgroot.transform);
         enemymsgroot.Reposition();
         cantouch = false;
+        StartCoroutine("tunshisuccess");
     }
     IEnumerator tunshisuccess()
     {
@@ -4158,7 +4206,7 @@ public class main : MonoBehaviour
                         tips("粗布+2", 1);
                         break;
                     case 2:
-                        additem(1, 2);
+                        additem(2, 2);
                         tips("铁片+2", 1);
                         break;
                     case 3:
@@ -4188,7 +4236,7 @@ public class main : MonoBehaviour
                         tips("粗布+2", 1);
                         break;
                     case 2:
-                        additem(1, 2);
+                        additem(2, 2);
                         tips("铁片+2", 1);
                         break;
                     case 3:
@@ -4215,7 +4263,7 @@ public class main : MonoBehaviour
                         tips("粗布+2", 1);
                         break;
                     case 2:
-                        additem(1, 2);
+                        additem(2, 2);
                         tips("铁片+2", 1);
                         break;
                     case 3:
