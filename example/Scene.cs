@@ -278,7 +278,10 @@ public class Scene
         while (Clock.step());
     }
 
-    IEnumerable<GameObject> tree(GameObject go)
+    /// <summary>
+    /// go and everything under it, in tree order.
+    /// </summary>
+    public IEnumerable<GameObject> tree(GameObject go)
     {
         yield return go;
         foreach (var child in go.transform.children.ToList())
