@@ -340,10 +340,11 @@ public class Scene
     public string screen()
     {
         StringBuilder text = new StringBuilder();
+        List<GameObject> pressable = buttons();
         foreach (Transform panel in root.transform.children.Where(p => p.gameObject.activeSelf))
         {
             text.AppendLine("== " + panel.name + " ==");
-            foreach (var go in tree(panel.gameObject).Where(g => g.activeInHierarchy && !buttons().Contains(g)))
+            foreach (var go in tree(panel.gameObject).Where(g => g.activeInHierarchy && !pressable.Contains(g)))
             {
                 string words = plain(go.GetComponent<UILabel>()?.text ?? "");
                 if (words != "")
@@ -352,7 +353,7 @@ public class Scene
                 }
             }
         }
-        text.AppendLine("按钮: " + string.Join(" ", buttons().Select(b => shown(b) == "" || shown(b) == b.name ? b.name : b.name + "(" + shown(b) + ")")));
+        text.AppendLine("按钮: " + string.Join(" ", pressable.Select(b => shown(b) == "" || shown(b) == b.name ? b.name : b.name + "(" + shown(b) + ")")));
         NGUITools.DestroyChildren(game.tiproot);
         return text.ToString();
     }
