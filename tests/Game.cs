@@ -14,18 +14,16 @@ using Xunit;
 public class Game : IDisposable
 {
     public Scene scene;
-    string top = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+    public string folder { get; } = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
     string before = Directory.GetCurrentDirectory();
 
     public Game()
     {
-        Directory.CreateDirectory(Path.Combine(top, "saves"));
-        Directory.SetCurrentDirectory(Path.Combine(top, "saves"));
+        Directory.CreateDirectory(Path.Combine(folder, "saves"));
+        Directory.SetCurrentDirectory(Path.Combine(folder, "saves"));
         UnityEngine.Random.InitState(1);
         restart();
     }
-
-    public string folder => top;
 
     /// <summary>
     /// Quits and starts the program again in the same folder.
@@ -115,6 +113,6 @@ public class Game : IDisposable
     public void Dispose()
     {
         Directory.SetCurrentDirectory(before);
-        Directory.Delete(top, true);
+        Directory.Delete(folder, true);
     }
 }
