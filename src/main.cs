@@ -492,6 +492,11 @@ public class main : MonoBehaviour
         bukaiqi.SetActive(false);
         startbtn.SetActive(true);
         continuebtn.SetActive(true);
+        mainbtnlist = new List<bool>();
+        jubenid = 1;
+        mudidi = 1;
+        chapter = 0;
+        tujianlist = new List<int>();
         for (int i = 0; i < 10; i++)//初始化按钮
         {
             if (i == 4)
@@ -561,6 +566,13 @@ public class main : MonoBehaviour
         {
             soullist.Add(JsonMapper.ToObject(item));
         }
+
+        List<string> skilljsonlist = ES3.Load<List<string>>("skilllist", "auto");
+        skilllist = new List<JsonData>();
+        foreach (var item in skilljsonlist)
+        {
+            skilllist.Add(JsonMapper.ToObject(item));
+        }
         mainbtnlist = ES3.Load<List<bool>>("mainbtn", "auto");
         tujianlist = ES3.Load<List<int>>("tujianlist", "back");
         updatemainbtn();
@@ -591,6 +603,7 @@ public class main : MonoBehaviour
         foodlist = new List<JsonData>();
         equiplist = new List<JsonData>();
         soullist = new List<JsonData>();
+        skilllist = new List<JsonData>();
         updatemudidi();
         createjuben();
         updatemainbtn();
@@ -1829,6 +1842,8 @@ public class main : MonoBehaviour
                     addskill(id);
                     updateskill();
                     updatemyproshow();
+                    saveskill();
+                    savemypro();
                     tips("修炼成功", 1);
                     return;
                 }
@@ -2370,13 +2385,14 @@ public class main : MonoBehaviour
         {
             if (item["id"].ToString() == eventid.ToString())
             {
+                string des = item["des"].ToString();
                 if (eventid == 6)
                 {
                     // 50 to 99 fen, times chapter + 1, replaces the "50元" in the text.
                     dianluomoney = Random.RandomRange(50, 100) * (chapter + 1);
-                    item["des"] = item["des"].ToString().Replace("50元", moneychange(dianluomoney));
+                    des = des.Replace("50元", moneychange(dianluomoney));
                 }
-                a = item["des"].ToString().Split('&');
+                a = des.Split('&');
             }
         }
         StartCoroutine("nextdayxc", a);
@@ -5018,6 +5034,7 @@ public class main : MonoBehaviour
         saveequip(path);
         savefood(path);
         savesoul(path);
+        saveskill(path);
         saveanniu(path);
         savedazhe(path);
         savetujian(path);
@@ -5063,6 +5080,15 @@ public class main : MonoBehaviour
         }
         ES3.Save("soullist", souljsonlist, path);
     }  
+    void saveskill(string path = "auto")
+    {
+        List<string> skilljsonlist = new List<string>();
+        foreach (var item in skilllist)
+        {
+            skilljsonlist.Add(item.ToJson());
+        }
+        ES3.Save("skilllist", skilljsonlist, path);
+    }
     void saveanniu(string path = "auto")
     {
         ES3.Save("mainbtn", mainbtnlist, path);

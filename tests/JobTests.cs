@@ -38,6 +38,18 @@ public class JobTests
         g.restart();
         g.press("continuebtn");
         Assert.Equal("距离:36m", g.text("目的地"));
+        g.unlock();
+        g.press("openskill", "重拳lv0", "skillclose");
+        g.put("chapter", 1);
+        g.put("mudidi", 2);
+        g.put("tujianlist", new List<int> { 34 });
+        g.change(p => { p.life = 2; p.food = 0; return p; });
+        g.press("sleep", "返回", "startbtn", "stilnew");
+        Assert.Contains("小山村里住着一个叫张三的穷小子", g.screen());
+        Assert.Equal(new[] { "showeventitem" }, g.m.mainbtn.Where(b => b.activeSelf).Select(b => b.name));
+        Assert.Empty((List<JsonData>)g.state("skilllist"));
+        Assert.Equal(new object[] { 1, 1, 0, 10 }, new object[] { ES3.Load<int>("jubenid", "auto"), ES3.Load<int>("mudidi", "auto"), ES3.Load<int>("chapter", "auto"), ES3.Load<List<bool>>("mainbtn", "auto").Count });
+        Assert.Empty(ES3.Load<List<int>>("tujianlist", "back"));
     }
 
     [Fact]
@@ -49,14 +61,21 @@ public class JobTests
         g.call("initenemy", 1);
         string items = string.Join(",", ((List<JsonData>)g.state("itemlist")).Select(i => i.ToJson()));
         string foods = string.Join(",", ((List<JsonData>)g.state("foodlist")).Select(i => i.ToJson()));
+        g.unlock();
+        g.press("openskill", "重拳lv0");
         g.restart();
         g.press("continuebtn");
+        Assert.True(g.can("showeventitem"));
+        g.unlock();
+        g.press("openskill");
+        Assert.Contains("重拳lv1", g.screen());
+        Assert.Equal(90, g.pro.skill);
+        g.press("skillclose");
         Assert.Equal("距离:35m", g.text("目的地"));
         Assert.Equal("行动力:25/30", g.text("行动力"));
         Assert.Equal(items, string.Join(",", ((List<JsonData>)g.state("itemlist")).Select(i => i.ToJson())));
         Assert.Equal(foods, string.Join(",", ((List<JsonData>)g.state("foodlist")).Select(i => i.ToJson())));
         Assert.Equal(new[] { 1 }, (List<int>)g.state("tujianlist"));
-        Assert.True(g.can("showeventitem"));
     }
 
     [Fact]
@@ -348,6 +367,20 @@ public class JobTests
         Assert.Contains("又是一条岔路", g.screen());
         g.press("向右走");
         Assert.False(g.m.eventgrp.activeSelf);
+        for (int i = 0; i < 2; i++)
+        {
+            g.put("eventid", 6);
+            g.call("initevent");
+            Assert.Contains("里面有" + g.call("moneychange", g.state("dianluomoney")), g.screen());
+            g.press("离开");
+        }
+        g.put("eventid", 11);
+        g.call("initevent");
+        Assert.True(g.can("eventnextpage") && !g.can("进洞"));
+        g.press("eventnextpage");
+        Assert.Contains("洞口写着:地狱", g.screen());
+        Assert.True(g.can("进洞") && !g.can("eventnextpage"));
+        g.press("离开");
         g.put("eventid", 5);
         g.call("initevent");
         g.press("家族之证*5");
@@ -467,10 +500,12 @@ public class JobTests
         g.press("看看");
         Assert.Contains("获得【", g.screen());
         Assert.False(g.m.eventgrp.activeSelf);
+        g.unlock();
         g.change(p => { p.hp = 1; return p; });
         g.call("initenemy", 34);
         g.press("attackbtn", "复活");
         Assert.Contains("小山村里住着一个叫张三的穷小子", g.screen());
+        Assert.Equal(new[] { "showeventitem" }, g.m.mainbtn.Where(b => b.activeSelf).Select(b => b.name));
         Assert.Equal("生命力:20/20", g.text("生命力"));
         g.press("jubennextpage", "jubenclose");
         g.put("jubenid", 6);
