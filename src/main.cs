@@ -4437,6 +4437,7 @@ public class main : MonoBehaviour
         {
             if (mypro.money >= 20)
             {
+                mypro.money -= 20;
                 if (Random.Range(0, 5) == 0)
                 {
                     initenemy(45);

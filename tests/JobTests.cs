@@ -390,6 +390,11 @@ public class JobTests
         Assert.Contains("获得朱红果*1,剩余家族之证*0", g.screen());
         g.press("离开");
         Assert.False(g.m.eventgrp.activeSelf);
+        g.change(p => { p.money = 20; return p; });
+        g.put("eventid", 8);
+        g.call("initevent");
+        g.press("吃一个");
+        Assert.Equal(0, g.pro.money);
     }
 
     [Fact]
