@@ -102,7 +102,7 @@ public class main : MonoBehaviour
     List<JsonData> choseskillolist = new List<JsonData>();
     List<JsonData> choseskilllist = new List<JsonData>();
     /// <summary>
-    /// Only read by enemyattack, where round 1 is the only turn soul power 10 can fire.
+    /// Counted up by enemyattack, where round 1 is the only turn soul power 10 can fire.
     /// </summary>
     int round = 1;
     /// <summary>
@@ -2118,6 +2118,7 @@ public class main : MonoBehaviour
         if (mypro.act >= 5)
         {
             mypro.act -= 5;//行动力减
+            tansuonum--;
             tansuo();
         }
         else
@@ -2125,7 +2126,6 @@ public class main : MonoBehaviour
             tips("行动力不足");
             return;
         }
-        tansuonum--;
     }
     /// <summary>
     /// A roll of 1..100 picks the outcome: 1–10 a random encounter (wanderer, thief event or enemy,
@@ -2778,12 +2778,12 @@ public class main : MonoBehaviour
             }
             if (baoji)
             {
-                playmusic(atkmp3);
+                playmusic(baojimp3);
                 go.GetComponent<UILabel>().text = "灵魂攻击:" + enemypro.nick + "受到" + shanghai + "点暴击伤害";
             }
             else
             {
-                playmusic(baojimp3);
+                playmusic(atkmp3);
                 go.GetComponent<UILabel>().text = "灵魂攻击:" + enemypro.nick + "受到" + shanghai + "点伤害";
             }
             enemypro.hp -= shanghai;
@@ -2865,6 +2865,7 @@ public class main : MonoBehaviour
                 }
             }
         }
+        round++;
         if (kanbuViolent)
         {
             go.GetComponent<UILabel>().text = "触发威慑,敌人行动不能";
@@ -3395,8 +3396,8 @@ public class main : MonoBehaviour
             createjuben();
             return;
         }
-        savemypro();
         mypro.hp = 1;
+        savemypro();
         updatemyproshow();
     }
     /// <summary>
@@ -5170,8 +5171,8 @@ public class main : MonoBehaviour
             }
         }
         #endregion
-        // Sorted ranks 0, 9, 10, 11, 12 are A 10 J Q K.
-        if (num[0] == 0 && num[1] == 9 && num[2] == 10 && num[3] == 11 && num[4] == 12) return "Royal Flush";
+        // Sorted ranks 0, 9, 10, 11, 12 are A 10 J Q K: a royal flush in one suit, else a straight.
+        if (num[0] == 0 && num[1] == 9 && num[2] == 10 && num[3] == 11 && num[4] == 12) return isSamilar ? "Royal Flush" : "Straight";
         for (int i = 1; i < num.Count; ++i)
         {
             if (num[i] != num[i - 1] + 1)
@@ -5188,9 +5189,9 @@ public class main : MonoBehaviour
         List<int> listnum = new List<int>();
         int x = 0;//相同个数
         int y = 0;//不同个数
-        // Over the sorted ranks, x counts neighbours that match and y counts rank changes, and pos
-        // records each change index. Four 3s and a 7 give x 3, y 1. Three 3s and two 7s also give
-        // x 3, y 1, but listnum [3, 3, 7] is mixed, which marks a full house.
+        // Over the sorted ranks, x counts neighbours that match and y counts rank changes. Four 3s
+        // and a 7 give x 3, y 1. Three 3s and two 7s also give x 3, y 1, but listnum [3, 3, 7] is
+        // mixed, which marks a full house.
         for (int i = 1; i < num.Count; ++i)
         {
             if (num[i] == num[i - 1])
@@ -5201,6 +5202,13 @@ public class main : MonoBehaviour
             else
             {
                 y++;
+            }
+        }
+        // pos records the places in list, as dealt, of the cards whose rank no other card shares.
+        for (int i = 0; i < list.Count; ++i)
+        {
+            if (num.IndexOf(list[i].GetComponent<pai>().Num) == num.LastIndexOf(list[i].GetComponent<pai>().Num))
+            {
                 pos.Add(i);
             }
         }
@@ -5435,7 +5443,7 @@ public class main : MonoBehaviour
         go.GetComponent<UILabel>().text = des;
         if (type == 1)
         {
-            go.GetComponent<UILabel>().text += "[4CFF54]";
+            go.GetComponent<UILabel>().text = "[4CFF54]" + des;
         }
     }
     public void closegrp(GameObject go)

@@ -334,6 +334,12 @@ public class JobTests
         Assert.Contains("小偷使用推开,偷走了", g.screen());
         Assert.InRange(g.pro.money, 5000 - 19, 5000 - 10);
         Assert.Equal(hp, g.pro.hp);
+        g.put("soullist", new List<JsonData> { JsonMapper.ToObject("{\"id\":10,\"lv\":20}") });
+        g.call("initenemy", 13);
+        g.press("attackbtn");
+        Assert.Contains("触发威慑,敌人行动不能", g.screen());
+        g.press("attackbtn");
+        Assert.Contains("灰狼使用", g.screen());
     }
 
     [Fact]

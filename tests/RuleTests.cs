@@ -36,7 +36,7 @@ public class RuleTests
         g.unlock();
         var hands = new Dictionary<string, int[,]>
         {
-            ["Royal Flush"] = new[,] { { 0, 0 }, { 1, 9 }, { 2, 10 }, { 3, 11 }, { 0, 12 } },
+            ["Royal Flush"] = new[,] { { 0, 0 }, { 0, 9 }, { 0, 10 }, { 0, 11 }, { 0, 12 } },
             ["Straight Flush"] = new[,] { { 2, 6 }, { 2, 2 }, { 2, 4 }, { 2, 3 }, { 2, 5 } },
             ["Four of a Kind"] = new[,] { { 0, 3 }, { 1, 3 }, { 2, 7 }, { 3, 3 }, { 0, 3 } },
             ["Fullhouse"] = new[,] { { 0, 7 }, { 1, 3 }, { 2, 7 }, { 3, 3 }, { 0, 3 } },
