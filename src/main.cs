@@ -2798,14 +2798,14 @@ public class main : MonoBehaviour
             {
                 // Soul power 8 adds a hit worth that percent of atk, minus the enemy defence,
                 // never below 0.
-                int yinashanghai = Mathf.FloorToInt(atk * (1f * soulnum2 / 100)) - def;
-                if (yinashanghai < 0)
+                int yingpushanghai = Mathf.FloorToInt(atk * (1f * soulnum2 / 100)) - def;
+                if (yingpushanghai < 0)
                 {
-                    yinashanghai = 0;
+                    yingpushanghai = 0;
                 }
-                enemypro.hp -= yinashanghai;
+                enemypro.hp -= yingpushanghai;
                 GameObject go2 = Instantiate(enemymsgm, enemymsgroot.transform);
-                go2.GetComponent<UILabel>().text = "发动影仆,造成" + yinashanghai + "点伤害";
+                go2.GetComponent<UILabel>().text = "发动影仆,造成" + yingpushanghai + "点伤害";
             }
             updatemyproshow();
             updatebattlemsg();
@@ -2840,7 +2840,7 @@ public class main : MonoBehaviour
             Invoke("battlelose", 1f);
             return;
         }
-        bool kanbuViolent = false;
+        bool weishe = false;
         // Soul power 10 can stop the enemy only in round 1. Its chance is threshold − 1 in 100,
         // because the roll must be strictly below the threshold.
         if (round <= 1)
@@ -2858,7 +2858,7 @@ public class main : MonoBehaviour
                         x = int.Parse(item2["lv"].ToString());
                         if (x >= 1 && Random.Range(1, 101) < num + numadd * (x - 1))
                         {
-                            kanbuViolent = true;
+                            weishe = true;
                         }
                     }
 
@@ -2866,7 +2866,7 @@ public class main : MonoBehaviour
             }
         }
         round++;
-        if (kanbuViolent)
+        if (weishe)
         {
             go.GetComponent<UILabel>().text = "触发威慑,敌人行动不能";
             cantouch = true;
@@ -3522,15 +3522,15 @@ public class main : MonoBehaviour
         {
             // Equipment 13 at lv 1 or more ends the 39/63 chain with script 39. Otherwise enemy 64
             // follows.
-            bool isnaruto = false;
+            bool haveequip = false;
             foreach (var item in equiplist)
             {
                 if (item["id"].ToString() == "13" && int.Parse(item["lv"].ToString()) >= 1)
                 {
-                    isnaruto = true;
+                    haveequip = true;
                 }
             }
-            if (isnaruto)
+            if (haveequip)
             {
                 jubenid = 39;
                 createjuben();
@@ -3547,9 +3547,9 @@ public class main : MonoBehaviour
         }
         // Story and chain enemies. The branches above save or play a script for them, so the
         // generic save is skipped.
-        int[] lis2 = { 34, 48, 43, 51, 7, 36, 52, 5, 53, 54, 55, 56, 37, 57, 58, 59, 60, 61, 62, 39, 63, 64 };
+        int[] jubenenemy = { 34, 48, 43, 51, 7, 36, 52, 5, 53, 54, 55, 56, 37, 57, 58, 59, 60, 61, 62, 39, 63, 64 };
         bool havebattle = false;
-        foreach (var item in lis2)
+        foreach (var item in jubenenemy)
         {
             if (enemypro.id == item)
             {
@@ -4464,15 +4464,15 @@ public class main : MonoBehaviour
         }
         if (go.name == "进洞")
         {
-            bool isnaruto = false;
+            bool haveequip = false;
             foreach (var item in equiplist)
             {
                 if (item["id"].ToString() == "15" && int.Parse(item["lv"].ToString()) >= 1)
                 {
-                    isnaruto = true;
+                    haveequip = true;
                 }
             }
-            if (isnaruto)
+            if (haveequip)
             {
                 initenemy(57);
             }
