@@ -2164,7 +2164,6 @@ public class main : MonoBehaviour
                             x = int.Parse(item2["lv"].ToString());
                             if (x >= 1)
                             {
-                                int ld5 = Random.Range(1, 101);
                                 // Soul power 6 adds num + numadd × (lv − 1) fen.
                                 x3 = num + numadd * (x - 1);
                             }
@@ -4194,7 +4193,6 @@ public class main : MonoBehaviour
     void eventclickchose(GameObject go)
     {
         playmusic(tapmap3);
-        string nick = go.name;
         if (go.name == "向左走")
         {
             if (eventid == 1)
@@ -4868,7 +4866,6 @@ public class main : MonoBehaviour
     /// </summary>
     void clickchose(GameObject go)
     {
-        string nick = go.name;
         if (go.name == "给10块")
         {
             // 1000 fen, shown as 10元.
