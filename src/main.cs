@@ -834,7 +834,7 @@ public class main : MonoBehaviour
     void addequip(int id)
     {
         bool ld = false;
-        int currenlv = 0;
+        int currentlv = 0;
         if (id == 10)
         {
             mypro.soul += 50;
@@ -843,8 +843,8 @@ public class main : MonoBehaviour
         {
             if (id.ToString() == item["id"].ToString())
             {
-                currenlv = int.Parse(item["lv"].ToString());
-                item["lv"] = currenlv + 1;
+                currentlv = int.Parse(item["lv"].ToString());
+                item["lv"] = currentlv + 1;
                 ld = true;
             }
         }
@@ -867,7 +867,7 @@ public class main : MonoBehaviour
                 {
                     // Cost uses the level before the upgrade: sucainum + sucaiadd × level. With
                     // sucainum 5 and sucaiadd 3, going from lv 2 to 3 costs 5 + 3 × 2 = 11.
-                    int addnum = int.Parse(sucainum[i]) + int.Parse(sucaiadd[i]) * currenlv;
+                    int addnum = int.Parse(sucainum[i]) + int.Parse(sucaiadd[i]) * currentlv;
                     int x2 = 0;
                     foreach (var tablesulist in itemolist)
                     {
@@ -878,8 +878,8 @@ public class main : MonoBehaviour
                             int suid = int.Parse(tablesulist["id"].ToString());
                             foreach (var persistentsulist in itemlist)
                             {
-                                int persientsuid = int.Parse(persistentsulist["id"].ToString());
-                                if (suid == persientsuid)
+                                int persistentsuid = int.Parse(persistentsulist["id"].ToString());
+                                if (suid == persistentsuid)
                                 {
                                     x2 = int.Parse(persistentsulist["num"].ToString());
                                     x2 -= addnum;
@@ -995,8 +995,8 @@ public class main : MonoBehaviour
                                 int suid = int.Parse(tablesulist["id"].ToString());
                                 foreach (var persistentsulist in itemlist)
                                 {
-                                    int persientsuid = int.Parse(persistentsulist["id"].ToString());
-                                    if (suid == persientsuid)
+                                    int persistentsuid = int.Parse(persistentsulist["id"].ToString());
+                                    if (suid == persistentsuid)
                                     {
                                         x2 = int.Parse(persistentsulist["num"].ToString());
                                     }
@@ -1040,24 +1040,24 @@ public class main : MonoBehaviour
                 string[] sucaiadd = item["sucaiadd"].ToString().Split('&');
                 string[] sucainum = item["sucainum"].ToString().Split('&');
                 int lvmax = int.Parse(item["lvmax"].ToString());
-                int currenlv = 0;
+                int currentlv = 0;
                 foreach (var item2 in equiplist)
                 {
                     int id2 = int.Parse(item2["id"].ToString());
                     if (equipid == id2)
                     {
-                        currenlv = int.Parse(item2["lv"].ToString());
+                        currentlv = int.Parse(item2["lv"].ToString());
                         break;
                     }
                 }
-                if (currenlv >= lvmax)
+                if (currentlv >= lvmax)
                 {
                     tips("已到达顶级");
                     return;
                 }
                 for (int i = 0; i < sucai.Length; i++)
                 {
-                    int addnum = int.Parse(sucainum[i]) + int.Parse(sucaiadd[i]) * currenlv;
+                    int addnum = int.Parse(sucainum[i]) + int.Parse(sucaiadd[i]) * currentlv;
                     int x2 = 0;
                     foreach (var tablesulist in itemolist)
                     {
@@ -1066,8 +1066,8 @@ public class main : MonoBehaviour
                             int suid = int.Parse(tablesulist["id"].ToString());
                             foreach (var persistentsulist in itemlist)
                             {
-                                int persientsuid = int.Parse(persistentsulist["id"].ToString());
-                                if (suid == persientsuid)
+                                int persistentsuid = int.Parse(persistentsulist["id"].ToString());
+                                if (suid == persistentsuid)
                                 {
                                     x2 = int.Parse(persistentsulist["num"].ToString());
                                 }
@@ -5143,12 +5143,12 @@ public class main : MonoBehaviour
             type.Add(item.GetComponent<pai>().Type);
             num.Add(item.GetComponent<pai>().Num);
         }
-        bool isSamilar = true; // 是否同花
+        bool isSameSuit = true; // 是否同花
         for (int i = 1; i < type.Count; ++i)
         {
             if (type[i] != type[i - 1])
             {
-                isSamilar = false;
+                isSameSuit = false;
                 break;
             }
         }
@@ -5169,7 +5169,7 @@ public class main : MonoBehaviour
         }
         #endregion
         // Sorted ranks 0, 9, 10, 11, 12 are A 10 J Q K: a royal flush in one suit, else a straight.
-        if (num[0] == 0 && num[1] == 9 && num[2] == 10 && num[3] == 11 && num[4] == 12) return isSamilar ? "Royal Flush" : "Straight";
+        if (num[0] == 0 && num[1] == 9 && num[2] == 10 && num[3] == 11 && num[4] == 12) return isSameSuit ? "Royal Flush" : "Straight";
         for (int i = 1; i < num.Count; ++i)
         {
             if (num[i] != num[i - 1] + 1)
@@ -5178,7 +5178,7 @@ public class main : MonoBehaviour
                 break;
             }
         }
-        if (isSamilar)
+        if (isSameSuit)
         {
             if (isConsecutive)
                 return "Straight Flush";
@@ -5225,7 +5225,7 @@ public class main : MonoBehaviour
         }
         // Flush and straight are only tested after four of a kind and full house, so the stronger
         // hands win the name.
-        if (isSamilar) return "Flush";
+        if (isSameSuit) return "Flush";
         if (isConsecutive) return "Straight";
         // x 2, y 2 is either two pairs (listnum like [3, 5]) or three of a kind (listnum like [3,
         // 3]).
