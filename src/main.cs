@@ -2379,7 +2379,7 @@ public class main : MonoBehaviour
         NGUITools.DestroyChildren(eventchoseroot.transform);
         eventclose.gameObject.SetActive(false);
         eventnextpage.gameObject.SetActive(false);
-        string[] a = new string[0];
+        string[] jblist = new string[0];
         foreach (var item in eventchoseolist)
         {
             if (item["id"].ToString() == eventid.ToString())
@@ -2391,10 +2391,10 @@ public class main : MonoBehaviour
                     dianluomoney = Random.RandomRange(50, 100) * (chapter + 1);
                     des = des.Replace("50元", moneychange(dianluomoney));
                 }
-                a = des.Split('&');
+                jblist = des.Split('&');
             }
         }
-        StartCoroutine("nextdayxc", a);
+        StartCoroutine("nextdayxc", jblist);
     }
     /// <summary>
     /// id 0 picks a random enemy whose '&amp;' chapter list contains the current chapter; any other
@@ -2531,10 +2531,10 @@ public class main : MonoBehaviour
         {
             // Poison costs a tenth of max hp each turn, rounded down. It is taken before the loss
             // check, so it can end the fight.
-            int a = Mathf.FloorToInt((mypro.bhp + mypro.ehp) / 10);
-            GameObject go23 = Instantiate(enemymsgm, enemymsgroot.transform);
-            mypro.hp -= a;
-            go23.GetComponent<UILabel>().text = "受到中毒伤害" + a;
+            int zhongdushanghai = Mathf.FloorToInt((mypro.bhp + mypro.ehp) / 10);
+            GameObject go2 = Instantiate(enemymsgm, enemymsgroot.transform);
+            mypro.hp -= zhongdushanghai;
+            go2.GetComponent<UILabel>().text = "受到中毒伤害" + zhongdushanghai;
         }
         GameObject go = Instantiate(enemymsgm, enemymsgroot.transform);
         go.GetComponent<UILabel>().text = "";
@@ -2656,9 +2656,9 @@ public class main : MonoBehaviour
                 go.GetComponent<UILabel>().text += ",受到" + shanghai2 + "点反伤";
                 break;
             case 47://参果树
-                int nap = Random.Range(1, 3);
-                addfood(1, nap);
-                go.GetComponent<UILabel>().text += ",得到【树果】*" + nap;
+                int shuguonum = Random.Range(1, 3);
+                addfood(1, shuguonum);
+                go.GetComponent<UILabel>().text += ",得到【树果】*" + shuguonum;
                 break;
         }
 
@@ -2938,10 +2938,10 @@ public class main : MonoBehaviour
                 }
                 else
                 {
-                    int addmon = Random.Range(50, 100);
-                    mypro.money -= addmon;
+                    int qiaozhamoney = Random.Range(50, 100);
+                    mypro.money -= qiaozhamoney;
                     updatemyproshow();
-                    go.GetComponent<UILabel>().text += ",敲诈了你" + moneychange(addmon);
+                    go.GetComponent<UILabel>().text += ",敲诈了你" + moneychange(qiaozhamoney);
                 }
                 break;
             case 35://目击者
