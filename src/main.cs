@@ -1898,8 +1898,8 @@ public class main : MonoBehaviour
         }
         if (ld2 < 101 && ld2 >= 98)//3
         {
-            int[] sup = { 1, 9 };
-            eventid = sup[Random.Range(0, sup.Length)];
+            int[] eventlist = { 1, 9 };
+            eventid = eventlist[Random.Range(0, eventlist.Length)];
             initevent();
         }
         updatemyproshow();
@@ -4535,8 +4535,8 @@ public class main : MonoBehaviour
         {
             if (Random.Range(1, 11) == 1)
             {
-                int[] sup = { 5, 7 };
-                eventid = sup[Random.Range(0, sup.Length)];
+                int[] eventlist = { 5, 7 };
+                eventid = eventlist[Random.Range(0, eventlist.Length)];
                 initevent();
             }
             else
